@@ -2,8 +2,6 @@ using UnityEngine;
 using cn.bmob.api;
 using System;
 using System.Collections.Generic;
-using cn.bmob.http;
-using cn.bmob.json;
 using cn.bmob.response;
 using cn.bmob.io;
 using cn.bmob.tools;

@@ -128,6 +128,7 @@ public class GameText{
 	public string	PurchaseConfirm;
 	public string	PurchaseSuccess;
 	public string	PurchaseFailed;
+	public string	ongame_bought_tip;
 
 	public string	NewRecord;//新記録
 	public string	OtherBallIsUsing;
@@ -312,6 +313,8 @@ public class GameText{
 	/// </summary>
 	public string	new_recordt;
 	public string	record_bonus;
+	public string	your_rank;
+	public string	being_geting;
 	public string	no_continue_button;
 	public string	continue_game;
 	public string	back_main_menu;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using VelnoLia.TunnelRush;
 using System;
+using AssemblyCSharp.ToTheFuture.Scripts;
 
 /// <summary>
 /// Builds per-product tables in Start and turns a product id into the JSON pay request sent to the

@@ -67,7 +67,7 @@ namespace VelnoLia.TunnelRush
             /* 更新语音控制按钮 */
             transform.Find("voiceControl").GetComponent<voiceControl>().refreshUI();
 
-            if (Application.isMobilePlatform && GameManager.Player.inputMode == VelnoLia.TunnelRush.Player.InputMode.SwipeContinuous)
+            if (Application.isMobilePlatform && GameManager.Player.inputMode == PlayerControl.MobileInputMode.Touch)
             {
                 // After 0.3s the arrows spread from the centre to x = ±150 at height 180.
                 SimpleTweener.AddTween(() => new Vector2(0, 180), (x) => leftArrow.anchoredPosition = x, new Vector2(150, 180), 0.5f).Delay(0.3f);
@@ -90,7 +90,7 @@ namespace VelnoLia.TunnelRush
             }
             else
             {
-                // The arrows are only shown on mobile with continuous swipe input.
+                // The arrows are only shown on mobile with tap steering.
                 leftArrow.gameObject.SetActive(false);
                 rightArrow.gameObject.SetActive(false);
             }

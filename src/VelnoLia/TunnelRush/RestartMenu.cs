@@ -1,5 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
+using AssemblyCSharp.ToTheFuture.Scripts;
+using AssemblyCSharp.ToTheFuture.Scripts.Utility;
 
 namespace VelnoLia.TunnelRush
 {
@@ -51,6 +53,7 @@ namespace VelnoLia.TunnelRush
             BonusTip = transform.Find("TBonusTip").gameObject;
             BonusTipText = transform.Find("TBonusTip/Text").GetComponent<Text>();
             BonusTipTextOriPos = BonusTipText.transform.localPosition;
+            BonusTipText.text = string.Format(LanguageManager.bonus, Constants.share_bonus);
             // NormalRank
             NormalRankText = transform.Find("Panel/NormalScreen/RankText").GetComponent<Text>();
             NormalRankNum = transform.Find("Panel/NormalScreen/RankNum").GetComponent<Text>();
@@ -164,6 +167,38 @@ namespace VelnoLia.TunnelRush
             SimpleTween.SimpleTweener.AddTween(() => { return item.localScale; }, x => { item.localScale = x; }, amount * item.localScale, time).Ease(SimpleTween.Easing.EaseKick);
         }
 
+
+        /// <summary>
+        /// Shares the result through the device, which answers ShareCallback on this object.
+        /// </summary>
+        public void Share()
+        {
+            SoundManager.PlaySfx("ButtonPress");
+            TencentShare share = new TencentShare();
+            share.obj = name;
+            share.fun = "ShareCallback";
+            share.imgPath = System.IO.Path.Combine(Application.persistentDataPath, "share.png");
+            share.title = LanguageManager.share_title;
+            share.desc = LanguageManager.share_desc;
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                BillingAndroid.Instance.Share(JsonUtility.ToJson(share));
+            }
+        }
+
+        /// <summary>
+        /// A ret of 0 means shared: the bonus that TBonusTip promises is granted.
+        /// </summary>
+        public void ShareCallback(string json)
+        {
+            TencentShare share = JsonUtility.FromJson<TencentShare>(json);
+            if (share.ret != 0)
+            {
+                return;
+            }
+            PlayerPrefs.SetInt("crystal", PlayerPrefs.GetInt("crystal") + Constants.share_bonus);
+            GameManager.ShowInfo(string.Format(LanguageManager.cutSuccessAndBonus, Constants.share_bonus));
+        }
 
         /// <summary>
         /// Net data is refreshed before the rank query. Mode index 0 uses the classic keys, 1 uses
