@@ -52,6 +52,17 @@ namespace Tests
 
         public static void Frames(int n) { Host.Frame(n); }
 
+        /// <summary>Runs frames until the condition holds; false when max frames pass first.</summary>
+        public static bool Until(Func<bool> condition, int max = 3000)
+        {
+            for (int i = 0; i < max; i++)
+            {
+                if (condition()) return true;
+                Host.Frame();
+            }
+            return condition();
+        }
+
         public static void Click(string path)
         {
             Assert.True(Host.Click(path), string.Join("\n", Lines.TakeLast(3)));
