@@ -294,6 +294,9 @@ namespace VelnoLia.TunnelRush {
 				PlayerPrefs.SetFloat (recordKey, distance);
 				RecordDistance = distance;
 			}
+			// RestartMenu reads the level from DetailView, which a crystal pack bought in the run overwrites.
+			DetailView.instance.switchBoughtIndexIndex = panelIndex;
+			DetailView.instance.switcjSJ = levelIndex;
 			restartMenu.Show (0.3f, TransitionDirection.ZoomIn);
 		}
 

@@ -359,6 +359,7 @@ public class ShopMenu : MenuScreen
 
                     if (showDetailViewAgain)
                     {
+                        refreshUI();
                         DetailView.instance.Hide(() =>
                         {
                             DetailView.instance.Show(DetailView.instance.switcjSJ, DetailView.instance.switchBoughtIndex);
