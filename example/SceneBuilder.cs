@@ -86,6 +86,7 @@ namespace Example
             World("Particles", typeof(ParticleSystem), typeof(ParticleTurbulence), typeof(PositionInTunnel));
 
             // ---- The tunnel: blocks are prefabs that the sections copy ----
+            LevelBlock empty = Block("Prefabs/TunnelEmpty");
             LevelBlock plain = Block("Prefabs/TunnelBlock");
             Obstacle("Prefabs/TunnelBlock/ObstacleLeft", new Vector3(-8, 0, 0));
             Obstacle("Prefabs/TunnelBlock/ObstacleRight", new Vector3(8, 0, 0));
@@ -101,7 +102,9 @@ namespace Example
 
             World("LevelManager", typeof(LevelManager));
             for (int i = 0; i < 5; i++) Section("LevelManager/NormalModeLevel/Section" + i, false, plain, breakBlock);
-            for (int i = 0; i < 16; i++) Section("LevelManager/CreateModeLevel/Section" + i, true, i == 8 ? rotor : i == 15 ? outside : plain, breakBlock);
+            // Creative blocks turn at random, so each section opens on a clear block.
+            for (int i = 0; i < 16; i++)
+                Section("LevelManager/CreateModeLevel/Section" + i, true, i == 8 ? rotor : i == 15 ? outside : plain, breakBlock).firstBlock = empty;
             Section("LevelManager/BonusModeLevel/Section0", false, plain, breakBlock);
 
             // ---- Pickups ----
@@ -133,13 +136,14 @@ namespace Example
             go.GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
         }
 
-        static void Section(string path, bool randomRotation, LevelBlock block, LevelBlock last)
+        static LevelSection Section(string path, bool randomRotation, LevelBlock block, LevelBlock last)
         {
             LevelSection s = World(path, typeof(LevelSection)).GetComponent<LevelSection>();
             s.blocks = new[] { block };
             s.lastBlock = last;
             s.sectionLength = 3;
             s.randomiseRotation = randomRotation;
+            return s;
         }
 
         static GameObject Pickup(string path, string tag, Type type)

@@ -98,9 +98,13 @@ namespace VelnoLia.TunnelRush {
 
 		/// <summary>
 		/// Puts a pickup in the player's lane on the farthest block of the tunnel, so it travels
-		/// with the block. The crystal level and the special level give crystals, the rest balls.
+		/// with the block. The crystal bonus level gives crystals; the other levels give balls,
+		/// except those that hide the bag.
 		/// </summary>
 		void SpawnPickup () {
+			if (!FlagInsCrystal && !FlagItemsInBag && !BagView.instance.gameObject.activeSelf) {
+				return;
+			}
 			LevelBlock farthest = null;
 			foreach (LevelBlock block in LevelManager.GetComponentsInChildren<LevelBlock> ()) {
 				if (farthest == null || block.transform.position.z > farthest.transform.position.z) {
@@ -110,7 +114,7 @@ namespace VelnoLia.TunnelRush {
 			if (farthest == null) {
 				return;
 			}
-			GameObject prefab = FlagInsCrystal || SpecialTimeFlag ? crystalPrefab : ballPrefabs [Random.Range (0, ballPrefabs.Length)];
+			GameObject prefab = FlagInsCrystal ? crystalPrefab : ballPrefabs [Random.Range (0, ballPrefabs.Length)];
 			GameObject pickup = Instantiate (prefab);
 			pickup.transform.SetParent (farthest.transform);
 			Vector3 lane = Player.transform.position;
@@ -266,6 +270,8 @@ namespace VelnoLia.TunnelRush {
 			}
 			instance.state = GameState.Stopped;
 			instance.awaitingContinue = true;
+			// The run stands still behind the dialog, so its distance is the distance of the crash.
+			Time.timeScale = 0f;
 			instance.hud.Hide ();
 			instance.continueMenu.Show (0.3f, TransitionDirection.Dialog);
 		}
@@ -329,6 +335,7 @@ namespace VelnoLia.TunnelRush {
 				awaitingContinue = false;
 				continueMenu.Hide (0.3f);
 				Player.Revive ();
+				Time.timeScale = 1f;
 				state = GameState.Playing;
 				hud.Show ();
 			} else if (id == Constants.product_ids [7]) {

@@ -239,8 +239,9 @@ namespace VelnoLia.TunnelRush
      if (GameObject.Find("GameManager").GetComponent<GameManager>().FlagInsCrystal || GameObject.Find("GameManager").GetComponent<GameManager>().FlagItemsInBag)
      {
       // Instead of ending the run, this removes 2.5 s from the bonus-level timer; nothing here
-      // keeps it above zero.
+      // keeps it above zero. The 2 s grace window makes one crash cost it once.
       GameObject.Find("GameManager").GetComponent<GameManager>().TimerForBonusLevel -= 2.5f;
+      invincibleTimer = 2f;
       return;
      }
      // Setting crashed makes Speed and SteerSpeed return 0 and stops FixedUpdate until Reset or
