@@ -21,7 +21,6 @@ namespace Tests
             Assert.Contains(Host.VisibleTexts("HUD"), l => l.StartsWith("HUD/DistancePanel/Distance: "));
             Assert.Empty(Host.Errors);
         }
-    
 
         [Fact]
         public void FiveSectionsPassTheLevelAndShowTheResults()
@@ -31,7 +30,7 @@ namespace Tests
             GameManager.Player.isInvincible = true;
             Assert.True(Game.Until(() => GameManager.CurrentState == GameManager.GameState.Stopped, 3000));
             Assert.Equal(1, Game.Pref(Constants.classic_level_finished_names[0]));
-            Assert.True(Game.Said("已通过第5段") || Game.Text("InfoPopup/Text") == LanguageManager.have_passing);
+            Assert.Equal(LanguageManager.have_passing, Game.Text("InfoPopup/Text"));
             Game.Frames(60);
             Assert.Equal(1f, GameObject.Find("RestartMenu").GetComponent<CanvasGroup>().alpha);
             Assert.Empty(Host.Errors);
