@@ -18,8 +18,6 @@ namespace cn.bmob.io
     public abstract class BmobTable
     {
         public string objectId;
-        public string createdAt;
-        public string updatedAt;
 
         public virtual string table { get { return GetType().Name; } }
     }
@@ -47,9 +45,9 @@ namespace cn.bmob.io
 
 namespace cn.bmob.response
 {
-    public class CreateCallbackData { public string objectId; public string createdAt; }
+    public class CreateCallbackData { public string objectId; }
 
-    public class UpdateCallbackData { public string updatedAt; }
+    public class UpdateCallbackData { }
 
     public class QueryCallbackData<T> { public List<T> results = new List<T>(); }
 }
@@ -88,12 +86,11 @@ namespace cn.bmob.api
                 JsonObject store = Load();
                 string id = new string(Enumerable.Range(0, 10)
                     .Select(i => "abcdefghijklmnopqrstuvwxyz0123456789"[Random.Shared.Next(36)]).ToArray());
-                string now = Now();
-                var row = new JsonObject { ["objectId"] = id, ["createdAt"] = now, ["updatedAt"] = now };
+                var row = new JsonObject { ["objectId"] = id };
                 Fill(row, data);
                 Rows(store, data.table).Add(row);
                 Save(store, "create " + data.table + " " + id);
-                return new CreateCallbackData { objectId = id, createdAt = now };
+                return new CreateCallbackData { objectId = id };
             });
         }
 
@@ -126,11 +123,9 @@ namespace cn.bmob.api
                 {
                     throw new BmobException("object not found");
                 }
-                string now = Now();
                 Fill(row, data);
-                row["updatedAt"] = now;
                 Save(store, "update " + data.table + " " + data.objectId);
-                return new UpdateCallbackData { updatedAt = now };
+                return new UpdateCallbackData();
             });
         }
 
@@ -191,15 +186,13 @@ namespace cn.bmob.api
         private static string Text(JsonNode node) =>
             node is JsonValue value && value.TryGetValue(out string text) ? text : node?.ToJsonString();
 
-        private static string Now() => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", Invariant);
-
         private static IEnumerable<FieldInfo> Columns(Type type)
         {
             Type[] simple = { typeof(string), typeof(int), typeof(long), typeof(float), typeof(double), typeof(bool) };
             return type.GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => simple.Contains(f.FieldType));
         }
 
-        // objectId and the dates are set by the store, not copied from the object.
+        // objectId is set by the store, not copied from the object.
         private static void Fill(JsonObject row, BmobTable data)
         {
             foreach (FieldInfo field in Columns(data.GetType()).Where(f => f.DeclaringType != typeof(BmobTable)))

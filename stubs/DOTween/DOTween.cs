@@ -105,7 +105,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Stops every tween on the target where it stands, without completing it.</summary>
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
             return Tweener.KillAll(target);
         }

@@ -35,7 +35,7 @@ namespace UnityEngine
         /// <summary>The channel this build was made for; the Android side tells the game at start.</summary>
         public static string market = "tencent";
         /// <summary>The object and method on the game's side that receive the channel.</summary>
-        public const string MarketReceiver = "GameManager", MarketMethod = "SetMarket";
+        const string MarketReceiver = "GameManager", MarketMethod = "SetMarket";
 
         internal static void Started()
         {

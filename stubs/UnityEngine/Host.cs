@@ -344,7 +344,7 @@ namespace UnityEngine
                 if (g.ignoreParentGroups) break;
             }
             Button button = go == null ? null : go.GetComponent<Button>();
-            if (why == null && button != null && (!button.enabled || !button.interactable)) why = "button disabled";
+            if (why == null && button != null && !button.enabled) why = "button disabled";
             if (why != null)
             {
                 Print("refused: click " + path + " (" + why + ")");
@@ -415,7 +415,7 @@ namespace UnityEngine
             return true;
         }
 
-        public static string PathOf(Transform t)
+        static string PathOf(Transform t)
         {
             return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }

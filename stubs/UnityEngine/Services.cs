@@ -151,7 +151,6 @@ namespace UnityEngine.Networking
         public UploadHandler uploadHandler;
         public DownloadHandler downloadHandler;
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 
@@ -174,10 +173,9 @@ namespace UnityEngine.Networking
                     if (headers.TryGetValue("Content-Type", out type)) req.Content.Headers.TryAddWithoutValidation("Content-Type", type);
                 }
                 HttpResponseMessage resp = client.Send(req);
-                responseCode = (long)resp.StatusCode;
                 string body = new StreamReader(resp.Content.ReadAsStream(), Encoding.UTF8).ReadToEnd();
                 if (downloadHandler != null) downloadHandler.text = body;
-                if (!resp.IsSuccessStatusCode) error = "HTTP/1.1 " + responseCode + " " + resp.ReasonPhrase;
+                if (!resp.IsSuccessStatusCode) error = "HTTP/1.1 " + (int)resp.StatusCode + " " + resp.ReasonPhrase;
             }
             catch (Exception e)
             {

@@ -2,7 +2,6 @@
 // physics. Nothing is drawn or heard: assets are plain named objects, a played clip prints
 // "sfx: NAME", and SphereCast sweeps a sphere against the active box and sphere colliders.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -31,26 +30,21 @@ namespace UnityEngine
     public class Texture2D : Texture { }
     public class RenderTexture : Texture { }
 
+    // Shader values reach no renderer, so setting them does nothing.
     public class Shader : Object
     {
-        static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
         public bool isSupported = true;
-        public static void SetGlobalFloat(string name, float value) { globals[name] = value; }
-        public static void SetGlobalVector(string name, Vector4 value) { globals[name] = value; }
+        public static void SetGlobalFloat(string name, float value) { }
+        public static void SetGlobalVector(string name, Vector3 value) { }
     }
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Shader shader;
         public Texture mainTexture;
         public Color color = Color.white;
-        public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
-        public Material(Material source)
-        {
-            name = source.name; shader = source.shader; mainTexture = source.mainTexture; color = source.color;
-        }
-        public void SetFloat(string name, float value) { floats[name] = value; }
+        public Material(Shader shader) { name = shader == null ? "" : shader.name; }
+        public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; }
+        public void SetFloat(string name, float value) { }
     }
 
     public class Renderer : Component

@@ -11,7 +11,7 @@ namespace VelnoLia.SimpleTween {
 	/// </summary>
 	public abstract class Tween
 	{
-		protected float duration;
+		float duration;
 		float delay;
 		float elapsed;
 		Func<float, float> ease = Easing.Linear;
