@@ -2,6 +2,7 @@
 // runs the commands of standard input (frames, click, type, send, tilt, screen, quit).
 using System;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 
 namespace Example
@@ -22,21 +23,26 @@ namespace Example
             NetConfig.GDMAP_BASE_URL = baseUrl + "v3/ip?key=";
         }
 
+        /// <summary>Starts the GameServer stand-in, its state kept in the data folder, and points the game at it.</summary>
+        public static GameServer.Server StartServer(string dataDir)
+        {
+            GameServer.Server server = new GameServer.Server(0, Path.Combine(dataDir, "gameserver.json"));
+            server.Start();
+            UseServer(server.BaseUrl);
+            return server;
+        }
+
         public static int Main()
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            Host.Configure(Setting("GAME_DATA_DIR", "data"), Setting("GAME_DEVICE_ID", "device-1"),
+            string dataDir = Setting("GAME_DATA_DIR", "data");
+            Host.Configure(dataDir, Setting("GAME_DEVICE_ID", "device-1"),
                 (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), Setting("GAME_PLATFORM", "Android")),
                 Setting("GAME_MARKET", "tencent"));
             GameServer.Server server = null;
             string serverUrl = Setting("GAME_SERVER", null);
-            if (serverUrl == null)
-            {
-                server = new GameServer.Server();
-                server.Start();
-                serverUrl = server.BaseUrl;
-            }
-            UseServer(serverUrl);
+            if (serverUrl == null) server = StartServer(dataDir);
+            else UseServer(serverUrl);
             SceneBuilder.Build();
             Host.Load();
             string line;

@@ -94,6 +94,7 @@ namespace Example
             World("Prefabs/TunnelRotor/Rotor", typeof(Rotator)).GetComponent<Rotator>().speed = 60f;
             Obstacle("Prefabs/TunnelRotor/Rotor/Blade", new Vector3(0, 8, 0));
             LevelBlock breakBlock = Block("Prefabs/TunnelBreak", typeof(SectionBreak));
+            breakBlock.GetComponent<SectionBreak>().increaseFactor = 1.05f; // each break a little faster
             GameObject gate = World("Prefabs/TunnelBreak/Gate", typeof(BoxCollider));
             gate.GetComponent<BoxCollider>().size = new Vector3(40, 40, 1);
             gate.layer = LayerMask.NameToLayer("Interactable");
@@ -215,7 +216,7 @@ namespace Example
                     string level = list + "/" + ids[p][i] + "_Level";
                     Add(level, typeof(Image), typeof(shopItemView));
                     Label(level + "/Text", names[p][i]);
-                    Group(level + "/Lock");
+                    Group(level + "/Lock", p == 2 ? 0f : 1f); // a ticket is all that a bonus level needs
                     Label(level + "/GoldBG/Text (1)");
                 }
             }

@@ -19,12 +19,17 @@ namespace Tests
         public void TwoDevicesOnOneStoreRankAgainstEachOther()
         {
             string dir = Game.NewDataDir();
-            Game.Start("telecom", dataDir: dir, device: "phone-a");
-            PlayerPrefs.SetFloat(Constants.classic_level_record_names[3], 900f);
-            Game.Start("telecom", dataDir: dir, device: "phone-b");
+            string[] devices = { "phone-a", "phone-b" };
+            float[] records = { 452.04f, 1051.5f };
+            for (int i = 0; i < 4; i++)
+            {
+                Game.Start("telecom", dataDir: dir, device: devices[i % 2]);
+                Game.Frames(5);
+                if (i < 2) PlayerPrefs.SetFloat(Constants.classic_level_record_names[3], records[i]);
+            }
             OpenLeaderboard();
-            Assert.Equal("1. phone-b  900米", Game.Text("OutlineRankView/List/Row0"));
-            Assert.Equal("2. phone-a  0米", Game.Text("OutlineRankView/List/Row1"));
+            Assert.Equal("1. phone-b  1052米", Game.Text("OutlineRankView/List/Row0"));
+            Assert.Equal("2. phone-a  453米", Game.Text("OutlineRankView/List/Row1"));
             Assert.Equal(LanguageManager.your_rank + " 1", Game.Text("OutlineRankView/YourRankText"));
             Assert.Equal(2, JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "bmob.json")))["Rank"].AsArray().Count);
         }
@@ -103,6 +108,9 @@ namespace Tests
             Assert.Equal(LanguageManager.exchange_success, Redeem("VIP88888"));
             Assert.Equal(crystals + 500, Game.Pref("crystal"));
             Assert.Equal(2, Game.Pref("acce_ball"));
+            Game.Start("telecom", dataDir: Game.DataDir); // the server's next start keeps the used code
+            Game.Click("MainMenu/Panel/ExchangeButton");
+            Game.Frames(20);
             Assert.Equal("兑换码已被使用", Redeem("VIP88888"));
             Assert.Equal(crystals + 500, Game.Pref("crystal"));
         }

@@ -32,13 +32,9 @@ namespace Tests
         public static GameManager Start(string market = "tencent", RuntimePlatform platform = RuntimePlatform.Android,
             string dataDir = null, string device = "device-1")
         {
-            if (server == null)
-            {
-                server = new GameServer.Server();
-                server.Start();
-            }
-            Program.UseServer(server.BaseUrl);
             DataDir = dataDir ?? NewDataDir();
+            if (server != null) server.Dispose();
+            server = Program.StartServer(DataDir);
             Lines.Clear();
             Host.Output = Lines.Add;
             BmobManager.NeedLogin = BmobManager.LoginReady = BmobManager.Connecting = false;

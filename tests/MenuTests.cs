@@ -76,6 +76,7 @@ namespace Tests
             Game.Click("LevelChooseMenu/Panel/BonusMode");
             Game.Frames(60);
             Assert.Equal(1f, Group("LevelChooseMenu/Panel/BonusList").alpha);
+            Assert.Equal(0f, Group("LevelChooseMenu/Panel/BonusList/crystalBonus_Level/Lock").alpha);
             Assert.Equal(Vector3.one, GameObject.Find("LevelChooseMenu/Panel/BonusList/ballBonus_Level").transform.localScale);
         }
 

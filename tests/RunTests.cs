@@ -33,6 +33,12 @@ namespace Tests
             Assert.Equal(LanguageManager.have_passing, Game.Text("InfoPopup/Text"));
             Game.Frames(60);
             Assert.Equal(1f, GameObject.Find("RestartMenu").GetComponent<CanvasGroup>().alpha);
+            // Nothing left in the tunnel touches the player behind the results.
+            GameManager.Player.isInvincible = false;
+            int booms = Game.Lines.Count(l => l == "sfx: Explosion");
+            Host.Tilt(4f, 0f);
+            Game.Frames(300);
+            Assert.Equal(booms, Game.Lines.Count(l => l == "sfx: Explosion"));
             Assert.Empty(Host.Errors);
         }
 
@@ -68,6 +74,7 @@ namespace Tests
         {
             GameManager gm = Open(0, "noEnd");
             Assert.True(Game.Until(() => Distance > 1400f, 1500));
+            Assert.True(GameManager.Player.SpeedMultiplier > 1.2f); // each break a little faster
             Assert.Equal(GameManager.GameState.Playing, State);
             Assert.Equal(-1, gm.currentPassedSection);
             Assert.Equal(0, Game.Pref(Constants.classic_level_finished_names[3]));
@@ -80,7 +87,7 @@ namespace Tests
             float[] turned = new float[5];
             for (int i = 0; i < 5; i++)
             {
-                GameManager gm = Open(1, Constants.creative_level_ids[i], 20f, () => GameManager.Player.isInvincible = true);
+                GameManager gm = Open(1, Constants.creative_level_ids[i], setUp: () => GameManager.Player.isInvincible = true);
                 Host.Tilt(1f, 1f);
                 Game.Frames(60);
                 turned[i] = Angle;
@@ -116,9 +123,16 @@ namespace Tests
             Game.Click("DetailView/SureGet");
             Assert.Equal(GameManager.GameState.Playing, State);
             Assert.False(gm.CanPlayCrystalLevel);
+            Game.Frames(120);
+            float[] places = GameObject.FindGameObjectsWithTag("crystal").Select(c => c.transform.position.z).OrderBy(z => z).ToArray();
+            Assert.True(places.Length > 2);
+            for (int i = 1; i < places.Length; i++) Assert.InRange(places[i] - places[i - 1], 19.9f, 20.1f);
             Assert.True(Game.Until(() => State == GameManager.GameState.Stopped, 600));
-            Assert.True(gm.TimerForBonusLevel <= 0f && gm.TotalCrystalGet >= Constants.bonus_per_crystal);
-            Assert.Equal(crystals + gm.TotalCrystalGet, Game.Pref("crystal"));
+            int got = gm.TotalCrystalGet;
+            Assert.True(gm.TimerForBonusLevel <= 0f && got >= Constants.bonus_per_crystal);
+            Game.Frames(300); // the results stay as shown
+            Assert.Equal(got, gm.TotalCrystalGet);
+            Assert.Equal(crystals + got, Game.Pref("crystal"));
         }
 
         [Fact]
@@ -142,7 +156,7 @@ namespace Tests
             string[] balls = { "acBall", "boomBall", "redBall", "movBall", "spriBall" };
             float[] seconds = { 10f, 1.4f, 10f, 10f, 10f };
             System.Func<bool>[] running = {
-                () => p.acBallUsingFlag && p.Speed > 80f, () => true, () => p.reBallUsingFlag && p.Speed < 40f,
+                () => p.acBallUsingFlag && p.Speed > 80f, () => true, () => p.reBallUsingFlag && p.Speed < 0.5f * p.SpeedMultiplier * p.baseSpeed,
                 () => p.movBallUsingFlag && p.transform.localPosition.y > -2f, () => p.spBallUsingFlag };
             for (int i = 0; i < 5; i++)
             {

@@ -31,6 +31,8 @@ namespace Tests
             Assert.Equal(LanguageManager.crystal_insufficient, Game.Text("InfoPopup/Text"));
             Assert.True(PayYourMoneyView.instance.openFlag && Alpha("PayYourMoneyView") > 0.9f);
             Assert.Equal(1f, Alpha(Levels + "normal_Level/Lock"));
+            Game.Paid(0);
+            Assert.Equal(Game.Pref("crystal").ToString(), Game.Text("LevelChooseMenu/Panel/GoldBG/Text"));
             Game.Click("PayYourMoneyView/Panel/CloseButton");
             PlayerPrefs.SetInt("crystal", 500);
             Confirm(Levels + "normal_Level");

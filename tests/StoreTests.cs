@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using AssemblyCSharp.ToTheFuture.Scripts;
 using UnityEngine;
 using VelnoLia;
@@ -89,7 +91,8 @@ namespace Tests
             Game.Frames(200);
             int crystals = Game.Pref("crystal");
             Game.Click("RestartMenu/Panel/ShareButton");
-            Assert.True(Game.Said("device: share"));
+            string request = Game.Lines.Last(l => l.StartsWith("device: share "));
+            Assert.True(File.Exists((string)JsonNode.Parse(request.Substring(14))["imgPath"]));
             Game.Frames(2);
             Assert.Equal(crystals, Game.Pref("crystal"));
             Host.Send("RestartMenu", "ShareCallback", "{\"ret\":0}");

@@ -1,5 +1,6 @@
 // Stand-in for the game's zone servers (v1/newuser/, v1/validatecode/) and the map
-// service's IP lookup (v3/ip): an HttpListener on 127.0.0.1.
+// service's IP lookup (v3/ip): an HttpListener on 127.0.0.1. Its users and used codes are kept in
+// a state file when it is given one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +19,12 @@ namespace GameServer
         {
             public string code;
             public int crystal, acBall, redBall, boomBall, spriBall, movBall;
-            public bool used;
+        }
+
+        private class State
+        {
+            public Dictionary<string, string[]> users = new Dictionary<string, string[]>(); // id -> { zone, body }
+            public List<string> used = new List<string>();
         }
 
         private const string Text = "text/plain; charset=utf-8";
@@ -32,7 +38,7 @@ namespace GameServer
             new[] { "202.96.0.0/12", "上海市", "上海市", "310000", "121.2,31.0;121.8,31.4" }
         };
         private static readonly JsonSerializerOptions JsonOptions =
-            new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+            new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, IncludeFields = true };
 
         private readonly List<GiftCode> codes = new List<GiftCode>
         {
@@ -40,14 +46,20 @@ namespace GameServer
             new GiftCode { code = "BALLPACK", acBall = 1, redBall = 1, boomBall = 1, spriBall = 1, movBall = 1 },
             new GiftCode { code = "VIP88888", crystal = 500, acBall = 2 }
         };
-        private readonly Dictionary<string, string[]> users = new Dictionary<string, string[]>(); // id -> { zone, body }
+        private readonly State state = new State();
+        private readonly string stateFile;
         private readonly object sync = new object();
         private readonly HttpListener listener = new HttpListener();
 
         public string BaseUrl { get; }
 
-        public Server(int port = 0)
+        public Server(int port = 0, string stateFile = null)
         {
+            this.stateFile = stateFile;
+            if (stateFile != null && File.Exists(stateFile))
+            {
+                state = JsonSerializer.Deserialize<State>(File.ReadAllText(stateFile), JsonOptions);
+            }
             if (port == 0)
             {
                 TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -128,7 +140,8 @@ namespace GameServer
             else
             {
                 string id = Guid.NewGuid().ToString("N").Substring(0, 24);
-                users[id] = new[] { p[0], body };
+                state.users[id] = new[] { p[0], body };
+                Save();
                 Send(res, 200, Text, id);
             }
         }
@@ -168,11 +181,12 @@ namespace GameServer
             {
                 return Status("1", "兑换码不存在");
             }
-            if (gift.used)
+            if (state.used.Contains(code))
             {
                 return Status("2", "兑换码已被使用");
             }
-            gift.used = true;
+            state.used.Add(code);
+            Save();
             Dictionary<string, string> result = Status("0", "兑换成功");
             string[] names = { "crystal", "acBall", "redBall", "boomBall", "spriBall", "movBall" };
             int[] amounts = { gift.crystal, gift.acBall, gift.redBall, gift.boomBall, gift.spriBall, gift.movBall };
@@ -181,6 +195,15 @@ namespace GameServer
                 result[names[i] + "Amount"] = amounts[i].ToString();
             }
             return result;
+        }
+
+        private void Save()
+        {
+            if (stateFile != null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(stateFile)));
+                File.WriteAllText(stateFile, JsonSerializer.Serialize(state, JsonOptions));
+            }
         }
 
         private static Dictionary<string, string> Status(string status, string message) =>
@@ -205,7 +228,7 @@ namespace GameServer
         public static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
-            using (Server server = new Server(port))
+            using (Server server = new Server(port, args.Length > 1 ? args[1] : "gameserver.json"))
             {
                 server.Start();
                 Console.WriteLine("GameServer listening on " + server.BaseUrl);

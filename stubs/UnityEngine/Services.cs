@@ -21,6 +21,13 @@ namespace UnityEngine
         {
             get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
         }
+        /// <summary>Nothing is rendered, so the capture is a blank image; as on a phone it goes into the data folder.</summary>
+        public static void CaptureScreenshot(string filename)
+        {
+            Directory.CreateDirectory(persistentDataPath);
+            File.WriteAllBytes(Path.Combine(persistentDataPath, filename),
+                Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII="));
+        }
         public static void Quit()
         {
             Host.Print("application: quit");
@@ -61,7 +68,8 @@ namespace UnityEngine
     {
         static Dictionary<string, string> values;
 
-        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
+        // Each device keeps its own prefs, even when two share one data folder.
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs-" + SystemInfo.deviceUniqueIdentifier + ".json"); } }
 
         internal static void Reload()
         {

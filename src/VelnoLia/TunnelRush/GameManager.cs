@@ -51,6 +51,7 @@ namespace VelnoLia.TunnelRush {
 
 		int levelIndex;
 		int panelIndex;
+		/// <summary>Where the next pickup goes: metres along the tunnel from the run's start.</summary>
 		float nextPickup;
 		bool awaitingContinue;
 		HUD hud;
@@ -90,35 +91,34 @@ namespace VelnoLia.TunnelRush {
 					return;
 				}
 			}
-			if (LevelManager.TotalDistance >= nextPickup) {
-				nextPickup += bonusLevel ? bonusPickupSpacing : pickupSpacing;
-				SpawnPickup ();
-			}
+			SpawnPickup (bonusLevel ? bonusPickupSpacing : pickupSpacing);
 		}
 
 		/// <summary>
-		/// Puts a pickup in the player's lane on the farthest block of the tunnel, so it travels
-		/// with the block. The crystal bonus level gives crystals; the other levels give balls,
-		/// except those that hide the bag.
+		/// Puts the next pickup in the player's lane at its own place along the tunnel, one per
+		/// spacing, on the block that holds that place, so it travels with the block. While the
+		/// tunnel does not reach that place yet (a SectionBreak holds it), the pickup waits.
+		/// The crystal bonus level gives crystals; the other levels give balls, except those that
+		/// hide the bag.
 		/// </summary>
-		void SpawnPickup () {
+		void SpawnPickup (float spacing) {
 			if (!FlagInsCrystal && !FlagItemsInBag && !BagView.instance.gameObject.activeSelf) {
 				return;
 			}
-			LevelBlock farthest = null;
+			float z = nextPickup - LevelManager.TotalDistance;
 			foreach (LevelBlock block in LevelManager.GetComponentsInChildren<LevelBlock> ()) {
-				if (farthest == null || block.transform.position.z > farthest.transform.position.z) {
-					farthest = block;
+				float start = block.transform.position.z;
+				if (z < start || z >= start + block.BlockLength) {
+					continue;
 				}
-			}
-			if (farthest == null) {
+				GameObject prefab = FlagInsCrystal ? crystalPrefab : ballPrefabs [Random.Range (0, ballPrefabs.Length)];
+				GameObject pickup = Instantiate (prefab);
+				pickup.transform.SetParent (block.transform);
+				Vector3 lane = Player.transform.position;
+				pickup.transform.position = new Vector3 (lane.x, lane.y, z);
+				nextPickup += spacing;
 				return;
 			}
-			GameObject prefab = FlagInsCrystal ? crystalPrefab : ballPrefabs [Random.Range (0, ballPrefabs.Length)];
-			GameObject pickup = Instantiate (prefab);
-			pickup.transform.SetParent (farthest.transform);
-			Vector3 lane = Player.transform.position;
-			pickup.transform.position = new Vector3 (lane.x, lane.y, farthest.transform.position.z);
 		}
 
 		//------ Main menu ------
@@ -345,6 +345,7 @@ namespace VelnoLia.TunnelRush {
 			}
 			ShowInfo (LanguageManager.PurchaseSuccess);
 			shopMenu.refreshUI ();
+			levelChooseMenu.refreshUI ();
 			BagView.instance.refreshUI ();
 			PayYourMoneyView.instance.refreshUI ();
 		}

@@ -149,7 +149,7 @@ namespace VelnoLia.TunnelRush
   }
   private void FixedUpdate()
   {
-   if (crashed || GameManager.CurrentState == GameManager.GameState.Paused)
+   if (crashed || GameManager.CurrentState != GameManager.GameState.Playing)
    {
     return;
    }

@@ -182,6 +182,8 @@ namespace VelnoLia.TunnelRush
             share.desc = LanguageManager.share_desc;
             if (Application.platform == RuntimePlatform.Android)
             {
+                // The engine writes the capture into the data folder on a phone.
+                Application.CaptureScreenshot(System.IO.Path.GetFileName(share.imgPath));
                 BillingAndroid.Instance.Share(JsonUtility.ToJson(share));
             }
         }
