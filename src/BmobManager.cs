@@ -96,22 +96,22 @@ public class BmobManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Records are sent as float strings. Unset keys read as 0.
+	/// Records are sent as numbers, so the board orders them by value. Unset keys read as 0.
 	/// </summary>
 	public static void LocalToNet()
 	{
 		string[] names = Constants.classic_level_record_names;
-		rank.simple_level_record = PlayerPrefs.GetFloat (names [0]).ToString ();
-		rank.normal_level_record = PlayerPrefs.GetFloat (names [1]).ToString ();
-		rank.hard_level_record = PlayerPrefs.GetFloat (names [2]).ToString ();
-		rank.endless_level_record = PlayerPrefs.GetFloat (names [3]).ToString ();
+		rank.simple_level_record = PlayerPrefs.GetFloat (names [0]);
+		rank.normal_level_record = PlayerPrefs.GetFloat (names [1]);
+		rank.hard_level_record = PlayerPrefs.GetFloat (names [2]);
+		rank.endless_level_record = PlayerPrefs.GetFloat (names [3]);
 
 		names = Constants.creative_level_record_names;
-		rank.fly_level_record = PlayerPrefs.GetFloat (names [0]).ToString ();
-		rank.gravity_level_record = PlayerPrefs.GetFloat (names [1]).ToString ();
-		rank.special_level_record = PlayerPrefs.GetFloat (names [2]).ToString ();
-		rank.stone_level_record = PlayerPrefs.GetFloat (names [3]).ToString ();
-		rank.circle_level_record = PlayerPrefs.GetFloat (names [4]).ToString ();
+		rank.fly_level_record = PlayerPrefs.GetFloat (names [0]);
+		rank.gravity_level_record = PlayerPrefs.GetFloat (names [1]);
+		rank.special_level_record = PlayerPrefs.GetFloat (names [2]);
+		rank.stone_level_record = PlayerPrefs.GetFloat (names [3]);
+		rank.circle_level_record = PlayerPrefs.GetFloat (names [4]);
 	}
 
 	public static void UpdateNetData(Action action)
@@ -179,8 +179,10 @@ public class BmobManager : MonoBehaviour
 						return ;
 					}
 				}
-				// The player is not on this page, so the next page is searched.
-				GetRank(IndexToST, count + 1, action);
+				// The player is not on this page, so the next page is searched; a page that is not
+				// full is the last one.
+				if (resp.results.Count == 1000)
+					GetRank(IndexToST, count + 1, action);
 			}
 		);
 	}
@@ -196,6 +198,11 @@ public class BmobManager : MonoBehaviour
 			Rank.TABLENAME, query, 
 			(QueryCallbackData<Rank> resp, BmobException exception) =>
 			{
+				if(exception != null) 
+				{
+					Debug.Log("获取排行榜发生错误");
+					return;
+				}
 				RankList = resp.results;
 				action();
 			}

@@ -47,15 +47,15 @@ public class LineColorView : MonoBehaviour
                 effectManager(curindex, 1);
             }
         }
-        // Each ramp moves the camera value toward its target by a fixed rate per second and stops
-        // only on an exact match; at 0.1 per second, blur goes from 0 to 0.03 in about 0.3
+        // Each ramp moves the camera value toward its target by a fixed rate per second, never past
+        // it, and stops on the match; at 0.1 per second, blur goes from 0 to 0.03 in about 0.3
         // seconds.
         if (toMoHu != -1 && beginMoHuFlag) {
             if (toMoHu > GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor) {
-                GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor += Time.deltaTime / 10;
+                GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor = Mathf.Min(GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor + Time.deltaTime / 10, toMoHu);
             }
             else if (toMoHu < GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor) {
-                GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor -= Time.deltaTime / 10;
+                GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor = Mathf.Max(GameObject.Find("Main Camera").GetComponent<RadialBlurEffect>().blurFactor - Time.deltaTime / 10, toMoHu);
             }
             else {
                 toMoHu = -1;
@@ -65,10 +65,10 @@ public class LineColorView : MonoBehaviour
         // Saturation ramps at 0.5 per second, so going from 1 to 0.4 takes about 1.2 seconds.
         if (toJianSu != -1 && beginJianSuFlag) {
             if (toJianSu > GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation) {
-                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation += Time.deltaTime / 2f;
+                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation = Mathf.Min(GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation + Time.deltaTime / 2f, toJianSu);
             }
             else if (toJianSu < GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation) {
-                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation -= Time.deltaTime / 2f;
+                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation = Mathf.Max(GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().saturation - Time.deltaTime / 2f, toJianSu);
             }
             else {
                 toJianSu = -1;
@@ -78,9 +78,9 @@ public class LineColorView : MonoBehaviour
         // Brightness uses the same 0.5 per second rate; a ramp from 1 to 3 takes about 4 seconds.
         if(toYouLin != -1 && beginYouLinFlag) {
             if(toYouLin > GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness) {
-                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness += Time.deltaTime / 2f;
+                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness = Mathf.Min(GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness + Time.deltaTime / 2f, toYouLin);
             } else if (toYouLin < GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness) {
-                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness -= Time.deltaTime / 2f;
+                GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness = Mathf.Max(GameObject.Find("Main Camera").GetComponent<BrightnessSaturationAndContrast>().brightness - Time.deltaTime / 2f, toYouLin);
             } else {
                 toYouLin = -1;
                 beginYouLinFlag = false;

@@ -32,7 +32,7 @@ public class OutlineRankView : MonoBehaviour
             for (int i = 0; i < rows.Length; i++)
             {
                 rows[i].text = i < BmobManager.RankList.Count
-                    ? (i + 1) + ". " + BmobManager.RankList[i].user_id + "  " + Mathf.CeilToInt(float.Parse(BmobManager.RankList[i].endless_level_record)) + LanguageManager.Meter
+                    ? (i + 1) + ". " + BmobManager.RankList[i].user_id + "  " + Mathf.CeilToInt(BmobManager.RankList[i].endless_level_record) + LanguageManager.Meter
                     : string.Empty;
             }
         });

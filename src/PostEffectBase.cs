@@ -37,12 +37,20 @@ public class PostEffectBase : MonoBehaviour
 		}
 		Material newMaterial = new Material(shader);
 		// DontSave keeps the generated material out of the saved scene and out of unused-asset
-		// unloading.
+		// unloading, so OnDestroy releases it.
 		newMaterial.hideFlags = HideFlags.DontSave;
 		if (newMaterial)
 		{
 			return newMaterial;
 		}
 		return null;
+	}
+
+	void OnDestroy()
+	{
+		if (_material)
+		{
+			DestroyImmediate(_material);
+		}
 	}
 }

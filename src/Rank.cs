@@ -1,7 +1,7 @@
 using cn.bmob.io;
 
 /// <summary>
-/// One player's row on the leaderboard: the best distance of each level, as Bmob stores it.
+/// One player's row on the leaderboard: the best distance of each level, as numbers that Bmob orders by value.
 /// </summary>
 public class Rank : BmobTable
 {
@@ -11,14 +11,14 @@ public class Rank : BmobTable
 
 	public string user_id;
 
-	public string simple_level_record;
-	public string normal_level_record;
-	public string hard_level_record;
-	public string endless_level_record;
+	public float simple_level_record;
+	public float normal_level_record;
+	public float hard_level_record;
+	public float endless_level_record;
 
-	public string fly_level_record;
-	public string gravity_level_record;
-	public string special_level_record;
-	public string stone_level_record;
-	public string circle_level_record;
+	public float fly_level_record;
+	public float gravity_level_record;
+	public float special_level_record;
+	public float stone_level_record;
+	public float circle_level_record;
 }

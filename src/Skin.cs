@@ -34,8 +34,8 @@ public class Skin : MonoBehaviour
         if (transform.parent.parent.parent.parent.name == "SkySkin")
         {
             // The tile's GameObject name has to match the stored skin id for the in-use mark to
-            // show.
-            if (PlayerPrefs.GetString(Constants.SKY_SKIN) == name)
+            // show; with none stored, the first skin is the one in use (SkinManager).
+            if (PlayerPrefs.GetString(Constants.SKY_SKIN, Constants.sky_skin_ids[0]) == name)
             {
                 currentUsingImg.enabled = true;
             }
@@ -61,7 +61,7 @@ public class Skin : MonoBehaviour
         }
         else
         {
-            if (PlayerPrefs.GetString(Constants.TUNNNEL_SKIN) == name)
+            if (PlayerPrefs.GetString(Constants.TUNNNEL_SKIN, Constants.tunnel_skin_ids[0]) == name)
             {
                 currentUsingImg.enabled = true;
             }

@@ -15,6 +15,7 @@ namespace Tests
             Game.Frames(5);
         }
 
+        /// <summary>The records go up as numbers: as text, 452.04 would rank above 1051.5.</summary>
         [Fact]
         public void TwoDevicesOnOneStoreRankAgainstEachOther()
         {
@@ -41,12 +42,25 @@ namespace Tests
             Directory.CreateDirectory(dir);
             JsonArray rows = new JsonArray();
             for (int i = 0; i < 1000; i++)
-                rows.Add(new JsonObject { ["objectId"] = "r" + i, ["user_id"] = "other" + i, ["endless_level_record"] = (1000 + i).ToString() });
+                rows.Add(new JsonObject { ["objectId"] = "r" + i, ["user_id"] = "other" + i, ["endless_level_record"] = 1000 + i });
             File.WriteAllText(Path.Combine(dir, "bmob.json"), new JsonObject { ["Rank"] = rows }.ToJsonString());
             Game.Start("telecom", dataDir: dir);
             OpenLeaderboard();
             Assert.Equal(LanguageManager.your_rank + " 1001", Game.Text("OutlineRankView/YourRankText"));
             Assert.Equal("1. other999  1999米", Game.Text("OutlineRankView/List/Row0"));
+            // Without the player's row the search ends at the last page; a failed query changes nothing.
+            string store = Path.Combine(dir, "bmob.json");
+            File.WriteAllText(store, new JsonObject { ["Rank"] = new JsonArray() }.ToJsonString());
+            Game.Click("OutlineRankView/CloseButton");
+            Game.Lines.Clear();
+            OpenLeaderboard();
+            Game.Frames(30);
+            Assert.Equal(2, Game.Lines.Count(l => l.Contains("Bmob find Rank")));
+            File.WriteAllText(store, "{");
+            Game.Click("OutlineRankView/CloseButton");
+            OpenLeaderboard();
+            Assert.False(Game.Said("exception:"), string.Join("\n", Game.Lines));
+            Assert.Equal(LanguageManager.being_geting, Game.Text("OutlineRankView/YourRankText"));
         }
 
         [Fact]
@@ -74,6 +88,14 @@ namespace Tests
             Assert.Equal("11", PlayerPrefs.GetString("adcode"));
             Assert.True(Game.Said("current adcode is 11"));
             Assert.NotEqual("", PlayerPrefs.GetString("_id"));
+            // An address that the map service cannot place: no adcode, and the south zone takes the profile.
+            Game.Start("telecom");
+            NetConfig.GDMAP_BASE_URL = NetConfig.GDMAP_BASE_URL.Replace("?", "?ip=8.8.8.8&");
+            Host.Send("Users", "GetUserInfoFromClient", "{\"userId\":\"u2\"}");
+            Game.Frames(3);
+            Assert.Equal("", PlayerPrefs.GetString("adcode"));
+            Assert.NotEqual("", PlayerPrefs.GetString("_id"));
+            Assert.Contains("\"south\"", File.ReadAllText(Path.Combine(Game.DataDir, "gameserver.json")));
         }
 
         [Fact]

@@ -104,7 +104,7 @@ namespace cn.bmob.api
                     .Where(r => query.equals.All(e => Text(r[e.Key]) == e.Value));
                 if (query.order != null)
                 {
-                    rows = rows.OrderBy(r => Text(r[query.order]), Comparer<string>.Create(Descending));
+                    rows = rows.OrderBy(r => r[query.order], Comparer<JsonNode>.Create(Descending));
                 }
                 List<T> results = rows.Skip(query.skip).Take(query.limit).Select(Read<T>).ToList();
                 BmobDebug.Log("Bmob find " + table + " " + results.Count);
@@ -198,7 +198,7 @@ namespace cn.bmob.api
             foreach (FieldInfo field in Columns(data.GetType()).Where(f => f.DeclaringType != typeof(BmobTable)))
             {
                 object value = field.GetValue(data);
-                row[field.Name] = value == null ? null : Convert.ToString(value, Invariant);
+                row[field.Name] = JsonSerializer.SerializeToNode(value); // a typed column: text or number
             }
         }
 
@@ -218,16 +218,15 @@ namespace cn.bmob.api
             return item;
         }
 
-        // Numbers compare as numbers, anything else ordinally; missing values go last.
-        private static int Descending(string a, string b)
+        // Number columns compare as numbers, text columns as text (so "9" is above "100"); missing values go last.
+        private static int Descending(JsonNode a, JsonNode b)
         {
-            if (string.IsNullOrEmpty(a) || string.IsNullOrEmpty(b))
+            if (a == null || b == null)
             {
-                return string.IsNullOrEmpty(a).CompareTo(string.IsNullOrEmpty(b));
+                return (a == null).CompareTo(b == null);
             }
-            bool numbers = double.TryParse(a, NumberStyles.Float, Invariant, out double x)
-                & double.TryParse(b, NumberStyles.Float, Invariant, out double y);
-            return numbers ? y.CompareTo(x) : string.CompareOrdinal(b, a);
+            bool numbers = a.GetValueKind() == JsonValueKind.Number && b.GetValueKind() == JsonValueKind.Number;
+            return numbers ? b.GetValue<double>().CompareTo(a.GetValue<double>()) : string.CompareOrdinal(Text(b), Text(a));
         }
     }
 }

@@ -151,7 +151,7 @@ namespace UnityEngine.Networking
     public class DownloadHandlerBuffer : DownloadHandler { }
 
     /// <summary>Real HTTP; the request completes within Send, and the coroutine goes on next frame.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -168,6 +168,9 @@ namespace UnityEngine.Networking
         }
 
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
+
+        /// <summary>Lets go of the handlers, as the engine's request does when it is disposed.</summary>
+        public void Dispose() { uploadHandler = null; downloadHandler = null; }
 
         public AsyncOperation Send()
         {

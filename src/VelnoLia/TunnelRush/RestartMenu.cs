@@ -100,7 +100,7 @@ namespace VelnoLia.TunnelRush
 
                     SimpleTween.SimpleTweener.AddTween(() => 0f, x =>
                     {
-                        newRecordText.text = Mathf.CeilToInt(x).ToString() + "米";
+                        newRecordText.text = Mathf.CeilToInt(x).ToString() + LanguageManager.Meter;
                     }, record, 0.5f).Delay(0.2f).OnCompleted(() =>
                     {
                         KickItem(newRecordText.transform, 1.5f, 0.5f);

@@ -84,16 +84,20 @@ namespace AssemblyCSharp.ToTheFuture.Scripts.Net
 			{
 				string json_string = request.downloadHandler.text;
 				MyDebug.print ("Web GetLocation is  : "+json_string);
-				// If the reply has no adcode, it stays null and the Substring below throws before
-				// the callback runs.
+				// A reply that could not place the address has no adcode: nothing is stored, and the
+				// zone falls back as GetZone does for a missing code.
 				Users.Location location = JsonUtility.FromJson<Users.Location> (json_string);
 
-				this.apiHelper.SetAdcode (location.adcode);
-				
-				PlayerPrefs.SetString("adcode",location.adcode.Substring(0,2));
+				if (!string.IsNullOrEmpty (location.adcode))
+				{
+					this.apiHelper.SetAdcode (location.adcode);
+					
+					PlayerPrefs.SetString("adcode",location.adcode.Substring(0,2));
+				}
 				
 				callback (location);
 			}
+			request.Dispose ();
 		}
 
 
@@ -121,6 +125,7 @@ namespace AssemblyCSharp.ToTheFuture.Scripts.Net
 				MyDebug.print ("Post saveuser response: " + request.downloadHandler.text);
 				callback (request.downloadHandler.text);
 			}
+			request.Dispose ();
 		}
 
 		/// <summary>
@@ -158,6 +163,7 @@ namespace AssemblyCSharp.ToTheFuture.Scripts.Net
 				rr = JsonUtility.FromJson<RtnResult> (request.downloadHandler.text);
 				callback (rr);
 			}
+			request.Dispose ();
 		}
 		
 		
